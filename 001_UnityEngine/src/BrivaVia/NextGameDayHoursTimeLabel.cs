@@ -1,0 +1,45 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace BrivaVia{
+	public class NextGameDayHoursTimeLabel : MonoBehaviour
+	{
+		public Text text;
+		bool done;
+		NextGameDayChecker_Hours gameDayToShow;
+
+		public bool gameDayClock;
+
+		void OnEnable()
+		{
+			// Cleared on each enable; OnDisable sets it so the running loop exits at its next
+			// check.
+			done = false;
+			gameDayToShow = GetGameDayToShow ();
+
+			StartCoroutine (RefreshCoroutine());
+		}
+
+		void OnDisable()
+		{
+			done = true;
+
+		}
+
+		NextGameDayChecker_Hours GetGameDayToShow(){
+			
+			return null;
+		}
+
+		System.Collections.IEnumerator RefreshCoroutine()
+		{
+			while (!done) {
+				
+				text.text = Lantelin.Utils.GetFormattedTime_Hours (gameDayToShow.GetSecondToNextGameDay ());
+
+				yield return new WaitForSeconds (1 );
+
+			}
+		}
+	}
+}
