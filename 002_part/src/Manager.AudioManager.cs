@@ -287,7 +287,7 @@ public class AudioManager : MonoBehaviour
   {
     // Male clips are the default. Elf, goblin and spider use the female clips.
     AudioClip sound = maleAttack;
-    switch (Globals.playerStats.race)
+    switch ((PlayerRace)Globals.playerStats.race)
     {
     case PlayerRace.elf:
       sound = femaleAttack;
@@ -311,7 +311,7 @@ public class AudioManager : MonoBehaviour
   public void PlayPlayerDeath()
   {
     AudioClip sound = maleDeath;
-    switch (Globals.playerStats.race)
+    switch ((PlayerRace)Globals.playerStats.race)
     {
     case PlayerRace.elf:
       sound = femaleDeath;

@@ -35,7 +35,7 @@ public class GameManager : MonoBehaviour
     LoadSave.Load();
 
     // Init the game.
-    if (Globals.playerStats.race == PlayerRace.none)
+    if ((PlayerRace)Globals.playerStats.race == PlayerRace.none)
     {
       // A race of none marks a player with no saved character, so the race is chosen before the
       // main menu. LoadSave.Load has to run first.
@@ -185,7 +185,7 @@ public class GameManager : MonoBehaviour
       
       // When EvaluateQuest returns true, the player is only placed at the start position instead
       // of going through InitInTheRoom.
-      if (!Helpers.questManager.EvaluateQuest())
+      if (!Helpers.questManager.EvaluateQuest(null))
       {
         Helpers.player.InitInTheRoom();
       }

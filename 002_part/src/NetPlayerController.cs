@@ -12,3 +12,8 @@ public enum RoomType {enemy, boss, trap, special}
 public enum SpecialEncounterType {treasure, merchant, options, unlocksAnotherRoom, quest}
 public enum GoodsForPurchase {power, gems, gold, chest, openingChest, other}
 public enum QuestType {kill, collect}
+public enum ChestType {unspecified}
+public enum PlayerRace {none, elf, goblin, spider}
+public enum RoomVisitState {none = 0, hidden = 0, unlocked = 1, processed = 2, treasureLooted = 3, notInicalized = 9}
+public enum RoomFlags {init = 0, hasBeenEntered = 0, hasBeenReported = 1}
+public enum SpecialEncounterReusage {alwaysAvailable, onceAvailable, usedOneTime, onlyOnce}

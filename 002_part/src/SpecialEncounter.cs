@@ -111,7 +111,7 @@ public class SpecialEncounter : MonoBehaviour
     }
 
 
-    public Chest GetChest(int _dungeon)
+    public Chest GetChest(int _dungeon = 0)
     {
         Chest chestToOpen = null;
         int totalWeight = woodenChestWeight + silverChestWeight + goldenChestWeight + magicalChestWeight;

@@ -555,7 +555,7 @@ public class SpecialEncounters : MonoBehaviour
                 dialogResponse.text = "<color=#30882B>" + actualSpecialEncounter.dialogOptions[optionNo - 1].responseText + "</color>";
                 // Death shows the death button instead of OK, so the dialog does not lead on to
                 // the next room.
-                Helpers.player.Die();
+                Helpers.player.Die(0f);
                 deathButton.SetActive(true);
                 break;
         }

@@ -30,6 +30,15 @@ public class TouchManager : MonoBehaviour
                 tapText.gameObject.SetActive(true);
             }
         }
+        if (Globals.playerStats.autoTap)
+            StartCoroutine(AutoTap(Globals.playerStats.doubleAutoTapSpeed ? 0.5f : 1f));
+    }
+
+    System.Collections.IEnumerator AutoTap(float delay)
+    {
+        yield return new WaitForSeconds(delay);
+        if (waitForTouchButton.activeSelf)
+            WaitForTouchToPlay();
     }
     /// <summary>
     /// Hides the catcher before running the callback, so the callback can start a new wait.

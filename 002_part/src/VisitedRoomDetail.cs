@@ -53,6 +53,6 @@ public class VisitedRoomDetail : MonoBehaviour
             }
         }
 
-        this.GetComponent<MenuGroup>().Show();
+        this.GetComponent<MenuGroup>().Show(0f);
     }
 }

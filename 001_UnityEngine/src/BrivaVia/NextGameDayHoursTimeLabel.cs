@@ -28,7 +28,7 @@ namespace BrivaVia{
 
 		NextGameDayChecker_Hours GetGameDayToShow(){
 			
-			return null;
+			return FindObjectOfType<NextTimeChecker> ().SignUp_RewardPath_Hours;
 		}
 
 		System.Collections.IEnumerator RefreshCoroutine()

@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ShopSlot : MonoBehaviour
+{
+	public GoodsForPurchase goods;
+	public int quantity;
+	public float price;
+	public ShopCurrency currency;
+	public GameObject saleBanner;
+	public Text saleText;
+}
