@@ -73,7 +73,7 @@ public static class Scene
         Enemy lich = NewEnemy(enemyRoot, "Lich king", 100);
 
         TrapRoomsManager trapRooms = Add<TrapRoomsManager>("Traps", null, "Traps");
-        trapRooms.trapDodgeCurve = new AnimationCurve(new Keyframe(0f, 0.1f), new Keyframe(1f, 0.95f));
+        trapRooms.trapDodgeCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.2f, 0.3f), new Keyframe(1f, 0.95f));
         Trap spikes = NewTrap(trapRooms.transform, "Spike pit", "Sharp spikes wait under a thin floor.", 5);
         Trap blades = NewTrap(trapRooms.transform, "Swinging blades", "Blades swing from the ceiling.", 10);
 
@@ -267,6 +267,7 @@ public static class Scene
         chestDetailGroup.gameObject.AddComponent<ChestDetail>().chestMenu = chestsMenu;
         chestsMenu.openButton = Btn("openButton", detailContents, chestsMenu.OpenChest).gameObject;
         chestsMenu.closeButton = Btn("closeButton", detailContents, () => chestDetailGroup.Hide(0f)).gameObject;
+        Btn("closeChestDetail", detailContents, () => chestDetailGroup.Hide(0f));
         chestsMenu.adButtonDetail = Btn("adButtonDetail", detailContents, () => chestRemoveGroup.Show(0f));
         chestsMenu.adButtonConfirm = Btn("adButtonConfirm", removeContents, chestsMenu.DumpChest, () => chestRemoveGroup.Hide(0f));
         Btn("keepChest", removeContents, () => chestRemoveGroup.Hide(0f));
@@ -285,7 +286,7 @@ public static class Scene
         // Dungeon selection.
         DungeonSelect dungeonSelect = dungeonSelectGroup.gameObject.AddComponent<DungeonSelect>();
         dungeonSelect.root = Obj("root", dungeonContents).transform;
-        for (int i = 1; i <= 2; i++)
+        for (int i = 1; i <= 3; i++)
         {
             int n = i;
             Button b = Btn("Dungeon" + n, dungeonSelect.root, () => mainMenu.StartDungeon(n), () => dungeonSelectGroup.Hide(0f));
@@ -370,7 +371,7 @@ public static class Scene
         ShopSlot(shopContents, shop, "buyPowerForGems", GoodsForPurchase.power, 20, 10, ShopCurrency.gems);
         ShopSlot(shopContents, shop, "buyGold", GoodsForPurchase.gold, 100, 5, ShopCurrency.gems);
         ShopSlot(shopContents, shop, "buyGems", GoodsForPurchase.gems, 5, 200, ShopCurrency.gold);
-        ShopSlot(shopContents, shop, "buyChest", GoodsForPurchase.chest, 1, 10, ShopCurrency.gems);
+        ShopSlot(shopContents, shop, "buyChest", GoodsForPurchase.chest, 1, 10, ShopCurrency.gems).chest = chests.woodenChest;
         shopMenu.inApShopSlots = new[]
         {
             ShopSlot(shopContents, shop, "gemPack1", GoodsForPurchase.gems, 360, 1, ShopCurrency.realMoney, purchaser.BuyInAp01),
@@ -380,13 +381,14 @@ public static class Scene
         shopMenu.saleInfo = Obj("saleInfo", shopContents);
         shopMenu.saleInfoText = Label("saleInfoText", shopMenu.saleInfo.transform, "Sale!");
         Fill(shopMenu, shopContents);
-        Btn("closeShop", shopContents, () => shopGroup.Hide(0f));
+        Btn("closeShop", shopContents, () => shopGroup.Hide(0f), chestsMenu.Refresh);
 
         // Stats, visited rooms and rate me.
         StatsScreen stats = statsMenu.gameObject.AddComponent<StatsScreen>();
         stats.trapsParent = intro.trapsParent = Obj("trapsParent", statsContents).transform;
         Fill(stats, statsContents);
         stats.codeText.GetComponent<Text>().text = "Code: 7355";
+        stats.codeText.SetActive(false);
         Btn("closeStats", statsContents, () => statsMenu.Hide(0f));
 
         VisitedRooms visited = roomsMenu.gameObject.AddComponent<VisitedRooms>();
@@ -398,7 +400,7 @@ public static class Scene
         foreach (string part in roomParts)
             Add<Image>(part, visited.roomPrefab.transform).sprite = new Sprite { name = part };
         Label("new", visited.roomPrefab.transform.GetChild(7), "NEW");
-        Btn("closeVisitedRooms", roomsContents, () => roomsMenu.Hide(0f));
+        Btn("closeVisitedRooms", roomsContents, () => roomsMenu.Hide(0f), mainMenu.ShowNotification);
         Fill(roomDetailMenu.gameObject.AddComponent<VisitedRoomDetail>(), roomDetailContents);
         Btn("closeRoomDetail", roomDetailContents, () => roomDetailMenu.Hide(0f));
 
@@ -484,6 +486,7 @@ public static class Scene
             {
                 value = Obj(f.Name, parent).AddComponent(t);
             }
+            if (value is AudioSource source) source.clip = new AudioClip { name = f.Name };
             if (value != null) f.SetValue(c, value);
         }
     }

@@ -123,7 +123,7 @@ public class Shop : MonoBehaviour
 
 			// The return value is ignored; any failure is only reported through infoMessage inside
 			// Buy.
-			Buy(actualShopSlot.goods, null, actualShopSlot.quantity, (int)actualShopSlot.price, actualShopSlot.currency);
+			Buy(actualShopSlot.goods, actualShopSlot.chest, actualShopSlot.quantity, (int)actualShopSlot.price, actualShopSlot.currency);
 		}
 	}
 

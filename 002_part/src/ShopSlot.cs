@@ -7,6 +7,7 @@ public class ShopSlot : MonoBehaviour
 	public int quantity;
 	public float price;
 	public ShopCurrency currency;
+	public Chest chest;
 	public GameObject saleBanner;
 	public Text saleText;
 }
