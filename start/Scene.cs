@@ -69,8 +69,8 @@ public static class Scene
         Enemy rat = NewEnemy(enemyRoot, "Giant rat", 100);
         Enemy skeleton = NewEnemy(enemyRoot, "Skeleton", 60);
         Enemy ghoul = NewEnemy(enemyRoot, "Ghoul", 40);
-        Enemy troll = NewEnemy(enemyRoot, "Cave troll", 100);
-        Enemy lich = NewEnemy(enemyRoot, "Lich king", 100);
+        Enemy troll = NewEnemy(enemyRoot, "Cave troll", 10);
+        Enemy lich = NewEnemy(enemyRoot, "Lich king", 10);
 
         TrapRoomsManager trapRooms = Add<TrapRoomsManager>("Traps", null, "Traps");
         trapRooms.trapDodgeCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.2f, 0.3f), new Keyframe(1f, 0.95f));

@@ -30,15 +30,24 @@ public class TouchManager : MonoBehaviour
                 tapText.gameObject.SetActive(true);
             }
         }
-        if (Globals.playerStats.autoTap)
-            StartCoroutine(AutoTap(Globals.playerStats.doubleAutoTapSpeed ? 0.5f : 1f));
     }
 
-    System.Collections.IEnumerator AutoTap(float delay)
+    float autoTapWaited;
+
+    // With auto tap on, an awaited tap answers itself after a short delay, halved with the double speed.
+    void Update()
     {
-        yield return new WaitForSeconds(delay);
-        if (waitForTouchButton.activeSelf)
+        if (!waitForTouchButton.activeSelf || !Globals.playerStats.autoTap)
+        {
+            autoTapWaited = 0f;
+            return;
+        }
+        autoTapWaited += Time.deltaTime;
+        if (autoTapWaited >= (Globals.playerStats.doubleAutoTapSpeed ? 0.5f : 1f))
+        {
+            autoTapWaited = 0f;
             WaitForTouchToPlay();
+        }
     }
     /// <summary>
     /// Hides the catcher before running the callback, so the callback can start a new wait.

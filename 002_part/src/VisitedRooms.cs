@@ -21,6 +21,7 @@ public class VisitedRooms : MonoBehaviour
         for (int i = 0; i < count; i++)
         {
             GameObject room = Instantiate(roomPrefab);
+            room.name = type.ToString() + (i + 1);
             room.transform.SetParent(roomsParent);
             room.transform.localScale = new Vector3(1f, 1f, 1f);
             VisitedRoom visitedRoom = room.GetComponent<VisitedRoom>();
