@@ -7,7 +7,11 @@ public class StartTests
     [Fact]
     public void IntroThenRaceSelectionForANewPlayer()
     {
-        TestGame.Start();
+        TestGame.Start(null, 1, 1f);
+        Assert.Contains("introText:", TestGame.Screen);
+        Assert.DoesNotContain("chooseRace", TestGame.Screen);
+        TestGame.Run(2f);
+        Assert.DoesNotContain("introText:", TestGame.Screen);
         Assert.Contains("chooseRace: Choose your race", TestGame.Screen);
         Assert.False(TestGame.CanTap("OK"));
         Assert.True(TestGame.CanTap("Elf"));

@@ -12,7 +12,7 @@ public static class TestGame
     public static string CustomDataFile = Path.Combine(Path.GetTempPath(), "dc-tests-customdata-" + Environment.ProcessId + ".json");
 
     /// <summary>A new process: fresh statics, a given save file (a new one by default), the scene loaded.</summary>
-    public static void Start(string prefsFile = null, int seed = 1)
+    public static void Start(string prefsFile = null, int seed = 1, float seconds = 4f)
     {
         PlayerPrefs.FilePath = prefsFile ?? Path.Combine(Path.GetTempPath(), "dc-tests-" + Guid.NewGuid() + ".json");
         BrivaVia.Lantelin.Social.Server.CustomData.FilePath = CustomDataFile;
@@ -26,7 +26,7 @@ public static class TestGame
         Globals.playerAlive = Globals.adForReviveWatched = Globals.mainMenuActive = false;
         Globals.revivePriceInGems = 1;
         Globals.saleKoef = 1f;
-        Run(4f);
+        Run(seconds);
     }
 
     /// <summary>A new player who picked a race and sees the main menu.</summary>

@@ -12,7 +12,7 @@ namespace UnityEngine
     public sealed class Coroutine
     {
         internal readonly IEnumerator routine;
-        internal float resumeAt;
+        internal double resumeAt;
         internal int frame;
         internal Coroutine(IEnumerator routine) { this.routine = routine; }
     }
@@ -24,6 +24,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static bool loaded;
         static int frame;
+        static double now;
 
         /// <summary>Exceptions thrown by the game's code, logged and passed over as Unity does.</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
@@ -40,16 +41,18 @@ namespace UnityEngine
             keysDown.Clear();
             Errors.Clear();
             loaded = false;
-            Time.time = 0f;
+            now = 0.0;
+            Time.time = Time.deltaTime = 0f;
             Application.quitRequested = false;
         }
 
-        /// <summary>Loads the built scene: Awake and OnEnable for the active objects.</summary>
+        /// <summary>Loads the built scene: Awake and OnEnable for the active objects, then the first frame at time 0.</summary>
         public static void Load()
         {
             loaded = true;
             foreach (GameObject go in objects.ToArray())
                 if (go.transform.parent == null) Refresh(go);
+            Frame();
         }
 
         public static IEnumerable<GameObject> Roots()
@@ -64,24 +67,44 @@ namespace UnityEngine
         public static void Step(float deltaTime)
         {
             frame++;
+            now += deltaTime;
             Time.deltaTime = deltaTime;
-            Time.time += deltaTime;
+            Time.time = (float)now;
+            Frame();
+        }
+
+        // Start for the behaviours enabled since, Update, the coroutines due, then Start for those
+        // enabled during this frame (their first Update is the next frame's).
+        static void Frame()
+        {
+            List<MonoBehaviour> all = Behaviours();
+            StartPending(all);
+            foreach (MonoBehaviour mb in all)
+                if (mb.enabledCalled && mb.started && !mb.destroyed) Call(mb, "Update");
+            foreach (MonoBehaviour mb in all)
+                foreach (Coroutine c in mb.coroutines.ToArray())
+                    if (mb.coroutines.Contains(c) && c.frame != frame && now >= c.resumeAt - 1e-6) Advance(mb, c);
+            StartPending(Behaviours());
+            keysDown.Clear();
+        }
+
+        static List<MonoBehaviour> Behaviours()
+        {
             List<MonoBehaviour> all = new List<MonoBehaviour>();
             foreach (GameObject go in objects.ToArray())
                 foreach (Component c in go.components.ToArray())
                     if (c is MonoBehaviour mb) all.Add(mb);
+            return all;
+        }
+
+        static void StartPending(List<MonoBehaviour> all)
+        {
             foreach (MonoBehaviour mb in all)
                 if (mb.enabledCalled && !mb.started && !mb.destroyed)
                 {
                     mb.started = true;
                     Call(mb, "Start");
                 }
-            foreach (MonoBehaviour mb in all)
-                if (mb.enabledCalled && mb.started && !mb.destroyed) Call(mb, "Update");
-            foreach (MonoBehaviour mb in all)
-                foreach (Coroutine c in mb.coroutines.ToArray())
-                    if (mb.coroutines.Contains(c) && c.frame != frame && Time.time >= c.resumeAt) Advance(mb, c);
-            keysDown.Clear();
         }
 
         /// <summary>Runs the game for the given seconds at Application.targetFrameRate, paced to the clock.</summary>
@@ -109,7 +132,7 @@ namespace UnityEngine
                 return;
             }
             WaitForSeconds wait = c.routine.Current as WaitForSeconds;
-            c.resumeAt = wait != null ? Time.time + wait.seconds : 0f;
+            c.resumeAt = wait != null ? now + wait.seconds : 0.0;
             c.frame = frame;
         }
 
