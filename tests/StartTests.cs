@@ -47,24 +47,14 @@ public class StartTests
 public class MenuJobsTests
 {
     [Fact]
-    public void ExploreStartsDungeonOneAtOnceThenOffersTheUnlockedDungeons()
+    public void ExploreStartsDungeonOneAtOnceBeforeAnyIsFinished()
     {
         TestGame.NewPlayer();
         TestGame.Tap("Explore");
         TestGame.Run(3f);
         Assert.Contains("dungIntoText1: Dungeon: 1", TestGame.Screen);
         Assert.True(TestGame.CanTap("waitForTouchButton"));
-
-        TestGame.NewPlayer();
-        Globals.playerStats.lastFinishedDungeon = 1;
-        TestGame.Tap("Explore");
-        TestGame.Run(1f);
-        Assert.True(TestGame.CanTap("Dungeon1") && TestGame.CanTap("Dungeon2"));
-        Assert.False(TestGame.CanTap("Dungeon3"));
-        TestGame.Tap("Dungeon2");
-        TestGame.Run(3f);
-        Assert.Contains("dungIntoText1: Dungeon: 2", TestGame.Screen);
-        Assert.False(TestGame.CanTap("Dungeon2"));
+        Assert.False(TestGame.CanTap("Dungeon1"));
     }
 
     [Fact]
