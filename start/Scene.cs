@@ -500,7 +500,7 @@ public static class Scene
 
     static InfoMessage.MessageType Message(string text)
     {
-        return new InfoMessage.MessageType { text = text, image = new Sprite { name = text } };
+        return new InfoMessage.MessageType { text = text };
     }
 
     static Chest NewChest(Transform root, string name, int openTime, int index, int goldFrom, int goldTo, int gemsFrom, int gemsTo, int powerFrom, int powerTo)
