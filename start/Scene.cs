@@ -109,6 +109,17 @@ public static class Scene
         SpecialEncounter vault = NewEncounter(specials.transform, "Secret vault", SpecialEncounterType.treasure, "The hidden vault holds %%.");
         vault.hidden = true;
         vault.rewardType = RewardType.chest;
+        SpecialEncounter collector = NewEncounter(specials.transform, "Bone collector", SpecialEncounterType.quest, "Collect %% &&.");
+        collector.quest = new Quest { questType = QuestType.collect, itemToCollect = CollectedItems.bones, quantity = 3 };
+        collector.rewardType = RewardType.gold;
+        collector.rewardFrom = 20;
+        collector.rewardTo = 40;
+        SpecialEncounter trader = NewEncounter(specials.transform, "Gold trader", SpecialEncounterType.merchant, "A trader offers you %% &&.");
+        trader.payMerchantIn = ShopCurrency.gems;
+        trader.goodsOfferred = GoodsForPurchase.gold;
+        trader.goodsQuantity = 60;
+        trader.priceFrom = 3;
+        trader.priceTo = 4;
 
         // Configs, layouts and decorations.
         GameObject layout1 = Layout(prefabs, "Crossroads", 1);
@@ -128,10 +139,10 @@ public static class Scene
         config.decorationsScript = Add<Decorations>("decorations", configMgr.transform);
         foreach (string d in new[] { "torches", "bones", "cobwebs" })
             Obj(d, config.decorationsScript.transform, false);
-        NewConfig(config.configsRoot, "Dungeon 1", 6, new[] { layout1, layout2, layout3, layout4 }, bossLayout, troll, chests.silverChest,
-            new[] { rat, skeleton }, new[] { spikes }, new[] { treasure, merchant, dialog, lever, hunter, vault });
-        NewConfig(config.configsRoot, "Dungeon 2", 8, new[] { layout1, layout2, layout3, layout4 }, bossLayout, lich, chests.goldenChest,
-            new[] { skeleton, ghoul }, new[] { spikes, blades }, new[] { treasure, merchant, dialog, lever, hunter, vault });
+        NewConfig(config.configsRoot, "Dungeon 1", new[] { layout1, layout2, layout3, layout4 }, bossLayout, troll, chests.silverChest,
+            new[] { rat, skeleton }, new[] { spikes }, new[] { treasure, merchant, dialog, lever, hunter, vault, collector, trader });
+        NewConfig(config.configsRoot, "Dungeon 2", new[] { layout1, layout2, layout3, layout4 }, bossLayout, lich, chests.goldenChest,
+            new[] { skeleton, ghoul }, new[] { spikes, blades }, new[] { treasure, merchant, dialog, lever, hunter, vault, collector, trader });
 
         // The menus.
         MenuGroup raceMenu = Menu("playerRaceSelection", out Transform raceContents);
@@ -246,6 +257,8 @@ public static class Scene
         audio.soundsIcon = Add<Image>("soundsIcon", Btn("Sounds", mainMenu.audioButton.transform, audio.ToggleSounds).transform);
         audio.musicIcon = Add<Image>("musicIcon", Btn("Music", mainMenu.audioButton.transform, audio.ToggleMusic).transform);
         Fill(audio, audio.transform);
+        audio.soundsIcon.sprite = audio.soundsOnImage;
+        audio.musicIcon.sprite = audio.musicOnImage;
         NextGameDayHoursTimeLabel clock = Add<NextGameDayHoursTimeLabel>("nextGameDay", mainContents);
         clock.text = clock.gameObject.AddComponent<Text>();
         clock.gameDayClock = true;
@@ -289,7 +302,7 @@ public static class Scene
         for (int i = 1; i <= 3; i++)
         {
             int n = i;
-            Button b = Btn("Dungeon" + n, dungeonSelect.root, () => mainMenu.StartDungeon(n), () => dungeonSelectGroup.Hide(0f));
+            Button b = Btn("Dungeon" + n, dungeonSelect.root, () => mainMenu.StartDungeon(n), dungeonSelect.DisableButtons, () => dungeonSelectGroup.Hide(0f));
             Label("title", b.transform, "Dungeon " + n);
             Label("level", b.transform, n == 1 ? "Easy" : "Hard");
         }
@@ -569,11 +582,10 @@ public static class Scene
         return layout;
     }
 
-    static void NewConfig(Transform root, string name, int rooms, GameObject[] layouts, GameObject bossLayout, Enemy boss, Chest bossChest,
+    static void NewConfig(Transform root, string name, GameObject[] layouts, GameObject bossLayout, Enemy boss, Chest bossChest,
         Enemy[] enemies, Trap[] traps, SpecialEncounter[] specials)
     {
         DungeonConfig c = Add<DungeonConfig>(name, root);
-        c.maxRoomsCount = rooms;
         c.availableLayouts = layouts;
         c.bossLayout = bossLayout;
         c.boss = boss;

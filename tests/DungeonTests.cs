@@ -43,7 +43,7 @@ public class DungeonTests
     // The last room of dungeon 1 (always the boss's), entered by the game's own entry point.
     static void Boss()
     {
-        Globals.actualRoom = 6;
+        Globals.actualRoom = 15;
         Helpers.gameManager.StartNewRoom();
         Run(3f);
     }
@@ -190,7 +190,7 @@ public class DungeonTests
         Transform layouts = Helpers.configManager.layoutsRoot;
         Assert.InRange(layouts.childCount, 1, 4);
         Assert.Equal(1, Enumerable.Range(0, layouts.childCount).Count(i => layouts.GetChild(i).gameObject.activeSelf));
-        Globals.actualRoom = 6;
+        Globals.actualRoom = 15;
         Helpers.gameManager.StartNewRoom();
         Assert.Equal(RoomType.boss, Globals.actualRoomType);
         Assert.Equal(0, Helpers.configManager.CurrentLayout.ExitsType);
@@ -267,7 +267,7 @@ public class DungeonTests
     }
 
     [Fact]
-    public void MerchantSellsForGoldOrAnAdAndNothingIsSoldWhenDeclinedOrTooPoor()
+    public void MerchantsSellForGoldGemsOrAnAdAndNothingIsSoldWhenDeclinedOrTooPoor()
     {
         Explore(100, 0, 0);
         Fight();
@@ -292,6 +292,18 @@ public class DungeonTests
         Run(1f);
         Assert.Equal(new[] { 5, power + 50 }, new int[] { P.gold, P.power });
         Assert.True(Arrows());
+        int gems = P.gems;
+        Special(8);
+        price = Number("specialEncounterText: A trader offers you 60 gold.  Will you pay (\\d+) gems\\?");
+        Assert.False(CanTap("AdButton"));
+        Tap("YesButton");
+        Run(1f);
+        Assert.Equal(new[] { 65, gems - price }, new int[] { P.gold, P.gems });
+        Run(30f);
+        Special(8);
+        Tap("YesButton");
+        Assert.Contains("messageText: Not enough gems", Screen);
+        Assert.Equal(new[] { 65, gems - price }, new int[] { P.gold, P.gems });
     }
 
     [Fact]
@@ -364,7 +376,6 @@ public class DungeonTests
         DungeonConfig c = Config(1);
         c.availableEnemies[0].weight = 0;
         c.enemiesWeightsSum = 100;
-        c.maxRoomsCount = 20;
         Fight();
         Only(5);
         Onward();
@@ -401,20 +412,21 @@ public class DungeonTests
     {
         Explore(100, 0, 0);
         Tap("cheatPower");
-        Config(1).maxRoomsCount = 20;
-        Helpers.specialEncounters.GetChild(4).GetComponent<SpecialEncounter>().quest = new Quest { questType = QuestType.collect, itemToCollect = CollectedItems.bones, quantity = 2 };
-        Special(5);
+        Special(7);
+        Assert.Contains("specialEncounterText: New quest  Collect 3 bones.", Screen);
         Tap("OkButton");
         Fight();
-        Assert.Contains("questState: Quest: 0/2", Screen);
-        int gems = P.gems;
-        for (int rooms = 0; rooms < 10 && !Screen.Contains("questResultsText"); rooms++)
+        Assert.Contains("questState: Quest: 0/3", Screen);
+        int gold = 0;
+        for (int rooms = 0; rooms < 12 && !Screen.Contains("questResultsText"); rooms++)
         {
+            gold = P.gold;
             Onward();
             if (CanTap("waitForTouchButton")) Fight();
         }
-        Assert.Contains("questResultsText: Quest Rat hunter was successfuly accomplished.", Screen);
-        Assert.True(P.gems > gems);
+        int reward = Number("questResultsText: Quest Bone collector was successfuly accomplished.  Your reward is (\\d+) gold.");
+        Assert.InRange(reward, 20, 40);
+        Assert.Equal(gold + reward, (int)P.gold);
         Assert.Equal(Helpers.player.initialPosition, (Vector2)Helpers.player.transform.position);
         Assert.False(CanTap("waitForTouchButton") || CanTap("showArrowsButton"));
         Tap("nextRoomButton");
@@ -430,12 +442,12 @@ public class DungeonTests
         foreach (DungeonConfig.EnemyConfig e in Config(1).availableEnemies) e.enemy.dropChance = 0;
         Config(1).boss.dropChance = 0;
         Fight();
-        for (int room = 2; room <= 7 && Globals.actualRoomType != RoomType.boss; room++)
+        for (int room = 2; room <= 16 && Globals.actualRoomType != RoomType.boss; room++)
         {
             Onward();
             Fight();
         }
-        Assert.InRange(Globals.actualRoom, 5, 7);
+        Assert.InRange(Globals.actualRoom, 14, 16);
         Run(1f);
         Assert.Contains("resultText: You finished dungeon no. 1", Screen);
         Assert.Contains("bossRoomRewardText: Your reward: Silver chest", Screen);

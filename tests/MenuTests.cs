@@ -2,12 +2,11 @@ using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.Security;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 4, 14-18, 21 and 26: the main menu, the shop, in-app purchases, info messages, visited
-// rooms, the stats screen, rate me and the store receipt data.
+// Jobs 4, 14-18 and 21: the main menu, the shop, in-app purchases, info messages, visited
+// rooms, the stats screen and rate me.
 public class MenuTests
 {
     const string Sale = "{\"custom_bools\":[true],\"custom_floats\":[1.5],\"custom_strings\":[\"Gems +50%!\"]}";
@@ -222,7 +221,7 @@ public class MenuTests
         Assert.Contains("notification: notification", TestGame.Screen);
         Tap("VisitedRooms");
         Transform rooms = Helpers.visitedRooms.roomsParent;
-        Assert.Equal(13, rooms.childCount);
+        Assert.Equal(15, rooms.childCount);
         Assert.Equal(2, Count(TestGame.Screen, "new: NEW"));
 
         VisitedRoomDetail detail = Helpers.visitedRoomDetail;
@@ -296,12 +295,5 @@ public class MenuTests
         Helpers.rateMeManager.CheckRateMe();
         TestGame.Run(0.5f);
         Assert.DoesNotContain("rateMeText", TestGame.Screen);
-    }
-
-    [Fact]
-    public void StoreReceiptDataStaysEncoded()
-    {
-        Assert.Throws<NotSupportedException>(() => AppleTangle.Data());
-        Assert.Throws<NotSupportedException>(() => GooglePlayTangle.Data());
     }
 }

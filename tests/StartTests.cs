@@ -55,6 +55,23 @@ public class MenuJobsTests
         Assert.Contains("dungIntoText1: Dungeon: 1", TestGame.Screen);
         Assert.True(TestGame.CanTap("waitForTouchButton"));
         Assert.False(TestGame.CanTap("Dungeon1"));
+
+        TestGame.NewPlayer();
+        TestGame.Tap("cheatUnlockDungeons");
+        TestGame.Tap("Explore");
+        TestGame.Run(1f);
+        TestGame.Tap("Dungeon1");
+        Assert.NotEqual("Tapped Dungeon1.", Program.Tap("Dungeon1"));
+        TestGame.Run(3f);
+        Assert.Contains("dungIntoText2: Room: 1", TestGame.Screen);
+        Globals.playerStats.power = 1;
+        TestGame.Tap("waitForTouchButton");
+        TestGame.Run(2f);
+        TestGame.Tap("Menu");
+        TestGame.Run(2f);
+        TestGame.Tap("Explore");
+        TestGame.Run(1f);
+        Assert.True(TestGame.CanTap("Dungeon1") && TestGame.CanTap("Dungeon3"));
     }
 
     [Fact]
@@ -62,6 +79,7 @@ public class MenuJobsTests
     {
         TestGame.NewPlayer();
         AudioManager audio = Helpers.audioManager;
+        Assert.Equal(new[] { audio.soundsOnImage, audio.musicOnImage }, new[] { audio.soundsIcon.sprite, audio.musicIcon.sprite });
         Assert.Contains(audio.musicAudioSource.playing, audio.menuMusicClips);
         TestGame.Tap("Explore");
         TestGame.Run(3f);
