@@ -1,4 +1,7 @@
+using System;
 using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
 
@@ -41,6 +44,12 @@ public class StartTests
         Assert.Equal((int)PlayerRace.spider, Globals.playerStats.race);
         Assert.Contains("goldMenuText: 1,030", TestGame.Screen);
         Assert.DoesNotContain("chooseRace", TestGame.Screen);
+
+        // A save holding a type the game doesn't write is refused.
+        MemoryStream ms = new MemoryStream();
+        new BinaryFormatter().Serialize(ms, new Chest.ChestContents());
+        PlayerPrefs.SetString(Application.companyName + Application.productName, Convert.ToBase64String(ms.ToArray()));
+        Assert.Throws<SerializationException>(() => LoadSave.Load());
     }
 }
 

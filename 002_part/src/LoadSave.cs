@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
@@ -18,6 +19,7 @@ public static class LoadSave
             return;
 
         BinaryFormatter bf = new BinaryFormatter();
+        bf.Binder = new SaveTypesBinder();
         MemoryStream ms = new MemoryStream(Convert.FromBase64String(work));
         Globals.playerStats = bf.Deserialize(ms) as PlayerStats;
     }
@@ -42,6 +44,19 @@ public static class LoadSave
             {
                 _saving = false;
             }
+        }
+    }
+
+    // Reads back only the types a save is written with; any other type in the data is refused.
+    sealed class SaveTypesBinder : SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            if (typeName == typeof(PlayerStats).FullName)
+                return typeof(PlayerStats);
+            if (typeName == typeof(ObscuredInt).FullName)
+                return typeof(ObscuredInt);
+            throw new SerializationException("The save holds a type it is not written with: " + typeName);
         }
     }
 }
