@@ -94,7 +94,10 @@ public class DungeonTests
         Assert.Equal(2, P.visitedEnemies[0]);
         Assert.False(Arrows());
 
-        Fight();
+        Tap("waitForTouchButton");
+        Run(0.2f);
+        Assert.True(Helpers.IsAnimPlaying(Helpers.player.playerAnimator, "Attack", Helpers.player.FacingDir));
+        Run(1.8f);
         screen = Screen;
         Assert.DoesNotContain("Giant rat", screen);
         Assert.Contains("goldDrop: Gold dropped", screen);
@@ -122,6 +125,15 @@ public class DungeonTests
         Assert.Equal(0, Helpers.NumberOfUnopenedChests());
         Assert.Equal(0, P.visitedEnemies[0]);
         Assert.Equal(2, P.visitedEnemies[1]);
+
+        // A first room where no enemy is picked starts with none.
+        NewPlayer();
+        foreach (DungeonConfig.EnemyConfig e in Config(1).availableEnemies) e.weight = 0;
+        Config(1).enemiesWeightsSum = 100;
+        Tap("Explore");
+        Run(3f);
+        Assert.DoesNotContain("enemyName", Screen);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
@@ -239,6 +251,15 @@ public class DungeonTests
         Run(1f);
         Assert.True(Globals.playerAlive);
         Assert.True(Arrows());
+
+        // A trap room where no trap is picked is passed through.
+        c.availableTraps[1].weight = 0;
+        Onward();
+        Assert.Equal(RoomType.trap, Globals.actualRoomType);
+        Assert.DoesNotContain("infoText", Screen);
+        Assert.True(Arrows());
+        Assert.Empty(Engine.Errors);
+        c.availableTraps[1].weight = 100;
         P.trapDeathCount[2] = 0;
         Helpers.gameManager.StartNewRoom();
         Run(2f);

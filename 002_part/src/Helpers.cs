@@ -295,7 +295,7 @@ public static class Helpers
     public static bool IsAnimPlaying(Animator animator, string animType, FacingDirections facingDir)
     {
         bool retVal = false;
-        if (animator.GetCurrentAnimatorStateInfo(0).IsName(animType + " " + Helpers.FacingDirectionStr(facingDir)))
+        if (animator.GetCurrentAnimatorStateInfo(0).IsName(facingDir == FacingDirections.Up ? animType : animType + " " + Helpers.FacingDirectionStr(facingDir)))
         {
             if (animator.GetCurrentAnimatorStateInfo(0).normalizedTime < 1.0f)
                 retVal = true;

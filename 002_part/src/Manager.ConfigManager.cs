@@ -199,10 +199,10 @@ public class ConfigManager : MonoBehaviour
       if (currentEnemy != null)
       {
         Helpers.audioManager.PlayEnemySound(currentEnemy.enemySound);
-      }
 
-      // Activate the enemy.
-      currentEnemy.SetState(true);
+        // Activate the enemy.
+        currentEnemy.SetState(true);
+      }
     }
   }
 

@@ -37,8 +37,14 @@ public class TrapRoomsManager : MonoBehaviour
             }
         }
 
-        // Trap death counts are read without the - 1 used for visitedTraps. This depends on a
-        // config being loaded, since actualTrap is used here before it is null-checked.
+        // No trap could be picked, so the room is passed through with only the exit arrows.
+        if (actualTrap == null)
+        {
+            Helpers.gameManager.ShownextRoomArrows();
+            return;
+        }
+
+        // Trap death counts are read without the - 1 used for visitedTraps.
         int tmpProbability = Calculations.TrapAvoidanceProbability(trapDodgeCurve, actualTrap.trapDifficulty, Globals.playerStats.trapDeathCount[actualTrap.index]);
         bool trapAvoided = Calculations.TrapAvoided(tmpProbability);
 
