@@ -98,7 +98,7 @@ public class Results : MonoBehaviour
 			// Each gem revive raises the next price by one, e.g. 5 then 6.
 			Globals.revivePriceInGems++;
 			
-			// Gem revives reuse the ad path, so they also log an Ad.Revive event.
+			// Gem revives reuse the ad path's revive settings.
 			DoReviveSettings(ShowResult.Finished);
 		}
 	}
@@ -107,6 +107,10 @@ public class Results : MonoBehaviour
 	{
 		reviveButton.interactable = false;
 		Globals.adForReviveWatched = true;
+		Analytics.CustomEvent("Ad.Revive", new Dictionary<string, object>
+		{
+			{ "Amount", 1}
+		});
 		
 		if (Advertisement.IsReady("rewardedVideo"))
 		{
@@ -122,11 +126,6 @@ public class Results : MonoBehaviour
 
 	protected void DoReviveSettings(ShowResult result)
 	{
-		Analytics.CustomEvent("Ad.Revive", new Dictionary<string, object>
-		{
-			{ "Amount", 1}
-		});
-		
 		resultsMenu.Hide(0.0f);
 		Helpers.player.RevivePlayer();
 		Helpers.configManager.HideEnemy();

@@ -83,7 +83,7 @@ public class Rewards : MonoBehaviour
 			infoMessage.ShowMessage(Helpers.infoMessage.messageTypeGems, null, null, realAmount);
 			Helpers.PlayParticleSystem(gemsEffect);
 		}
-		Helpers.audioManager.PlayASound(goldClip, 1f); 
+		Helpers.audioManager.PlayASound(gemsClip, 1f); 
 		Refresh();
 	}
 	
@@ -107,7 +107,7 @@ public class Rewards : MonoBehaviour
 			infoMessage.ShowMessage(Helpers.infoMessage.messageTypePower, null, null, realAmount);
 			Helpers.PlayParticleSystem(powerEffect);
 		}
-		Helpers.audioManager.PlayASound(goldClip, 1f); 
+		Helpers.audioManager.PlayASound(powerClip, 1f); 
 		Refresh();
 	}
 
