@@ -155,6 +155,8 @@ namespace UnityEngine
             Engine.Advance(this, c);
             return c;
         }
+
+        public void StopAllCoroutines() { coroutines.Clear(); }
     }
 
     public class Transform : Component

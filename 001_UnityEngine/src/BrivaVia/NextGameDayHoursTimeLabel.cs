@@ -12,8 +12,8 @@ namespace BrivaVia{
 
 		void OnEnable()
 		{
-			// Cleared on each enable; OnDisable sets it so the running loop exits at its next
-			// check.
+			// Cleared on each enable; OnDisable sets it and stops the running loop, so only the loop
+			// started here runs.
 			done = false;
 			gameDayToShow = GetGameDayToShow ();
 
@@ -23,6 +23,7 @@ namespace BrivaVia{
 		void OnDisable()
 		{
 			done = true;
+			StopAllCoroutines ();
 
 		}
 
